@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares wave fields only and has no Unity callbacks.
+/// </summary>
+public class LavaBlockController : MonoBehaviour {
+
+    Vector3 basePos;
+    float offset;
+    /// <summary>
+    /// Private and unmarked, so the Inspector cannot change this three.
+    /// </summary>
+    float waveInSec = 3f;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class LightController : MonoBehaviour {
+
+    void Start () {
+	
+	}
+	
+	void Update () {
+
+        
+	}
+}
