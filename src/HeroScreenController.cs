@@ -1,8 +1,6 @@
 using Dordevel;
-using Stores;
 using System.Collections.Generic;
 using UnityEngine;
-using Kakera;
 
 using UnityEngine.UI;
 

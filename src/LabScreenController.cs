@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Dordevel;
-using Kakera;
 
 
 public class LabScreenController : IScreenController {

@@ -93,8 +93,8 @@ public class MenuController : MonoBehaviour {
                         PanelManager.GetInstance(typeof(TopPanel)).Show();
                     }
                 } else {
-                    // Only PlayerPrefs is updated here, so the field stays 0 until the next menu
-                    // Start reads it back.
+                    // The first stamp is kept in the field too, so energy is granted during this visit.
+                    lastAddedEnergy = currTimeStamp;
                     PlayerPrefs.SetFloat("lastAddedEnergy",currTimeStamp);
                 }
 

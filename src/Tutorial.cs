@@ -35,14 +35,14 @@ public class Tutorial : MonoBehaviour {
     public void Step2()
     {
         SetLabel(Localizator.s("tutorial_2"));
-        // Polls every half second until the player holds something other than the knife.
+        // Polls every half second until the player holds something other than the chainsaw.
         InvokeRepeating("CheckGun", 0.5f, 0.5f);
 
     }
 
     public void CheckGun()
     {
-        if(GameController.instance.me.weapon != WeaponType.KNIFE)
+        if(GameController.instance.me.weapon != Weapons.Type.Chainsaw)
         {
             // CancelInvoke stops every invoke on this component, so only one step's poll runs at a
             // time.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Weapons;
+using static Weapons;
 using Dordevel;
 
 /// <summary>
@@ -107,9 +107,9 @@ public class UIController : MonoBehaviour {
            
 			        
             currentWeaponIcon.sprite = currInfo.sprite;
-            if (currInfo.type != WeaponType.Blaster) {
+            if (currInfo.type != Weapons.Type.Chainsaw) {
                 currentAmmoValue.gameObject.SetActive(true);
-                // Ammo is always shown against 20 with two digits; blasters show no count.
+                // Ammo is always shown against 20 with two digits; the chainsaw shows no count.
                 currentAmmoValue.text = GameController.instance.me.weaponAmmo.ToString("00") + "/20";
             }
             else {

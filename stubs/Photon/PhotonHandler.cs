@@ -1,0 +1,56 @@
+// Stands in for Photon PUN's hidden PhotonHandler: delivers the server's callbacks a frame later, by name, to every active MonoBehaviour.
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+
+internal class PhotonHandler : UnityEngine.MonoBehaviour {
+    private static PhotonHandler s_Instance;
+    private static List<KeyValuePair<string, object[]>> s_Queue = new List<KeyValuePair<string, object[]>>();
+
+    internal static void Send(string callback, params object[] args) {
+        if (s_Instance == null) {
+            GameObject go = new GameObject("PhotonHandler");
+            DontDestroyOnLoad(go);
+            s_Instance = go.AddComponent<PhotonHandler>();
+        }
+        s_Queue.Add(new KeyValuePair<string, object[]>(callback, args));
+    }
+
+    private void Update() {
+        // Callbacks sent while delivering wait for the next frame, as answers from a server would.
+        List<KeyValuePair<string, object[]>> batch = s_Queue;
+        s_Queue = new List<KeyValuePair<string, object[]>>();
+        foreach (KeyValuePair<string, object[]> message in batch) {
+            foreach (UnityEngine.MonoBehaviour behaviour in FindObjectsOfType<UnityEngine.MonoBehaviour>()) {
+                Call(behaviour, message.Key, message.Value, false);
+            }
+        }
+    }
+
+    private void OnDestroy() {
+        if (s_Instance != this) return;
+        s_Queue.Clear();
+        PhotonNetwork.Disconnect();
+    }
+
+    // Calls the named method of any visibility, base classes' private ones included; one without
+    // parameters is called without the arguments, as PUN allows.
+    internal static bool Call(UnityEngine.MonoBehaviour target, string name, object[] args, bool rpcOnly) {
+        for (System.Type t = target.GetType(); t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType) {
+            MethodInfo[] methods = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            foreach (MethodInfo method in methods) {
+                if (method.Name != name || (rpcOnly && !method.IsDefined(typeof(PunRPC), true))) continue;
+                int count = method.GetParameters().Length;
+                if (count != 0 && count != args.Length) continue;
+                try {
+                    method.Invoke(target, count == 0 ? null : args);
+                } catch (TargetInvocationException e) {
+                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+                return true;
+            }
+        }
+        return false;
+    }
+}
