@@ -37,20 +37,13 @@ internal class PhotonHandler : UnityEngine.MonoBehaviour {
     // Calls the named method of any visibility, base classes' private ones included; one without
     // parameters is called without the arguments, as PUN allows.
     internal static bool Call(UnityEngine.MonoBehaviour target, string name, object[] args, bool rpcOnly) {
-        for (System.Type t = target.GetType(); t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType) {
-            MethodInfo[] methods = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            foreach (MethodInfo method in methods) {
-                if (method.Name != name || (rpcOnly && !method.IsDefined(typeof(PunRPC), true))) continue;
-                int count = method.GetParameters().Length;
-                if (count != 0 && count != args.Length) continue;
-                try {
-                    method.Invoke(target, count == 0 ? null : args);
-                } catch (TargetInvocationException e) {
-                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                }
-                return true;
-            }
+        MethodInfo method = Engine.Method(target.GetType(), name, args.Length) ?? Engine.Method(target.GetType(), name, 0);
+        if (method == null || (rpcOnly && !method.IsDefined(typeof(PunRPC), true))) return false;
+        try {
+            method.Invoke(target, method.GetParameters().Length == 0 ? null : args);
+        } catch (TargetInvocationException e) {
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
-        return false;
+        return true;
     }
 }

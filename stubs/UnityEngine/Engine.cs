@@ -137,7 +137,8 @@ namespace UnityEngine
 
         // ---- lifecycle ----
 
-        static MethodInfo Method(Type type, string name, int args)
+        /// <summary>The instance method of that name and parameter count, any visibility, base classes' private ones included.</summary>
+        internal static MethodInfo Method(Type type, string name, int args)
         {
             var key = (type, name, args);
             MethodInfo m;
