@@ -32,6 +32,7 @@ public static class Host
     {
         string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) return;
+        Engine.RunStarts();
         switch (w[0])
         {
             case "tap": Tap(w[1], w[2], w.Length > 3 ? w[3] : null); break;

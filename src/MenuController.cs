@@ -57,9 +57,7 @@ public class MenuController : MonoBehaviour {
             label.text = Localizator.s("tutorial_6");
         }
 
-        // Stored as a float in PlayerPrefs, so the seconds count loses precision once it passes
-        // about 16.7 million.
-        lastAddedEnergy = (long)PlayerPrefs.GetFloat("lastAddedEnergy",0);
+        lastAddedEnergy = PlayerPrefs.GetInt("lastAddedEnergy",0);
         StartCoroutine(CheckEnergy());
     }
 
@@ -82,10 +80,10 @@ public class MenuController : MonoBehaviour {
                 // nothing.
                 if (lastAddedEnergy > 0) {
                     long count = (currTimeStamp - lastAddedEnergy)/180;
-                    // The stamp jumps to now, so leftover seconds under a full 180 are dropped;
-                    // e.g. 400 seconds gives 2 energy and loses 40.
-                    lastAddedEnergy = currTimeStamp;
-                    PlayerPrefs.SetFloat("lastAddedEnergy", (float)lastAddedEnergy);
+                    // The stamp moves on by the seconds paid for, so leftover seconds count
+                    // towards the next energy.
+                    lastAddedEnergy += count * 180;
+                    PlayerPrefs.SetInt("lastAddedEnergy", (int)lastAddedEnergy);
                     PlayerInfo.Add(PlayerInfo.Param.Energy,count);
                     // The top panel is redrawn only if it is already visible, so this never forces
                     // it to appear.
@@ -95,7 +93,7 @@ public class MenuController : MonoBehaviour {
                 } else {
                     // The first stamp is kept in the field too, so energy is granted during this visit.
                     lastAddedEnergy = currTimeStamp;
-                    PlayerPrefs.SetFloat("lastAddedEnergy",currTimeStamp);
+                    PlayerPrefs.SetInt("lastAddedEnergy",(int)currTimeStamp);
                 }
 
             }

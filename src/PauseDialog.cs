@@ -66,23 +66,21 @@ public class PauseDialog : MonoBehaviour {
 	}
 
 	public void Restart() {
-        // Runs even when energy falls short. The dialog then stays open and a later exit runs the
-        // callback again.
-        if (m_Callback != null)
-            m_Callback();
-
 		SoundManager.Play ("click");
         
         int energy = (int)PlayerInfo.Get(PlayerInfo.Param.Energy);
         if (energy >= 10) {
+            // Runs only when the restart goes ahead; a refused restart leaves the dialog open.
+            if (m_Callback != null)
+                m_Callback();
+
             Dictionary<string, object> parameters = new Dictionary<string, object>();
             parameters.Add("Coins", PlayerInfo.Get(PlayerInfo.Param.Coins));
             parameters.Add("Crystals", PlayerInfo.Get(PlayerInfo.Param.Crystals));
             parameters.Add("Experience", PlayerInfo.Get(PlayerInfo.Param.Experience));
             parameters.Add("Level", MatchInfo.instance.levelId);
-            // Analytics are read before energy is deducted. This needs an active GameController
-            // with a player.
-            parameters.Add("KillEnemies", GameController.instance.me.kills);
+            // Analytics are read before energy is deducted.
+            parameters.Add("KillEnemies", GameController.instance.me != null ? GameController.instance.me.kills : 0);
             Analytics.LogEvent("button_restart", parameters);
             int energyAmount = 10;
             // Deducted only after the check above, so energy never drops below zero here.

@@ -144,8 +144,7 @@ public class UIController : MonoBehaviour {
         _params.Add("Crystals", PlayerInfo.Get(PlayerInfo.Param.Crystals, false));
         _params.Add("Experience", PlayerInfo.Get(PlayerInfo.Param.Experience, false));
         _params.Add("Level", MatchInfo.instance.levelId);
-        // Reads me without a null check, unlike the other HUD updates.
-        _params.Add("KillEnemies", GameController.instance.me.kills);
+        _params.Add("KillEnemies", GameController.instance.me != null ? GameController.instance.me.kills : 0);
         Analytics.LogEvent("button_pause", _params);
 
         Dordevel.SoundManager.Play("click");

@@ -170,9 +170,9 @@ public class MatchTests : Play
     public void WavesSpawnOnTimeAndTheirEndWinsTheLevel()
     {
         Enter();
-        Do("wait 0.1\ndrag LookJoystick 0 60\nwait 1.4");
+        Do("drag LookJoystick 0 60\nwait 1.9");
         Assert.Empty(Bots());
-        Do("wait 2");
+        Do("wait 0.2");
         Assert.Equal(2, Bots().Count);
         Do("wait 25");
         Assert.Equal("VICTORY", Text("Title"));
@@ -220,9 +220,10 @@ public class MatchTests : Play
         PlayerInfo.Add(PlayerInfo.Param.Energy, -15);
         Do("tap FightUI ShowPause");
         Assert.Equal(0.3f, Host.Find("SoundSlider").GetComponent<UnityEngine.UI.Slider>().value);
-        Do("tap PauseDialog Restart");
+        Do("tap PauseDialog Restart\nwait 1");
         Assert.Equal("NOT ENOUGH ENERGY", Text("Title"));
         Assert.Equal("level1-1", Engine.activeScene);
+        Assert.Equal(0, Time.timeScale);
         PlayerInfo.Add(PlayerInfo.Param.Energy, 10);
         Do("tap PauseDialog Restart");
         Assert.Equal("GameLoader", Engine.activeScene);
@@ -262,7 +263,7 @@ public class MatchTests : Play
         Assert.Equal("3", Text("Counter"));
         Assert.Null(Me);
         Assert.NotNull(PhotonNetwork.room);
-        Do("tap GameController LeaveGame\nwait 0.1");
+        Do("tap FightUI ShowPause\ntap PauseDialog GoMenu\nwait 0.1");
         Assert.Null(PhotonNetwork.room);
         Assert.Equal("Menu", Engine.activeScene);
         Assert.True(Active("WorldScreen"));

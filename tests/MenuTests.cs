@@ -136,13 +136,13 @@ public class MenuTests : Play
     [Fact]
     public void EnergyIsRefilledForTimeAwayFromTheMenu()
     {
-        double now = (DateTime.Now - new DateTime(2000, 1, 1)).TotalSeconds;
-        PlayerPrefs.SetFloat("lastAddedEnergy", (float)(now - 400));
+        int stamp = (int)(DateTime.Now - new DateTime(2000, 1, 1)).TotalSeconds - 359;
+        PlayerPrefs.SetInt("lastAddedEnergy", stamp);
         MenuController.SetDefaultScreen(1);
         Menu();
-        Assert.Equal(32, Get(PlayerInfo.Param.Energy));
-        Assert.Equal("32", Text("Energy"));
-        Assert.InRange(PlayerPrefs.GetFloat("lastAddedEnergy"), now - 100, now + 100);
+        Assert.Equal(31, Get(PlayerInfo.Param.Energy));
+        Assert.Equal("31", Text("Energy"));
+        Assert.Equal(stamp + 180, PlayerPrefs.GetInt("lastAddedEnergy"));
     }
 
     [Fact]

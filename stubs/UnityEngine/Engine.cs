@@ -221,18 +221,24 @@ namespace UnityEngine
             return list;
         }
 
-        static void RunStarts()
+        /// <summary>Runs the pending Starts, those of objects made by a Start too, as Unity does before input reaches a script.</summary>
+        public static void RunStarts()
         {
-            foreach (GameObject go in s_Objects.ToArray())
-                foreach (Component c in go.m_Components.ToArray())
-                {
-                    MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb != null && mb.m_Enabled && !mb.m_Started && !mb.m_Destroyed && go.activeInHierarchy)
+            bool started = true;
+            while (started)
+            {
+                started = false;
+                foreach (GameObject go in s_Objects.ToArray())
+                    foreach (Component c in go.m_Components.ToArray())
                     {
-                        mb.m_Started = true;
-                        Call(mb, "Start");
+                        MonoBehaviour mb = c as MonoBehaviour;
+                        if (mb != null && mb.m_Enabled && !mb.m_Started && !mb.m_Destroyed && go.activeInHierarchy)
+                        {
+                            mb.m_Started = started = true;
+                            Call(mb, "Start");
+                        }
                     }
-                }
+            }
         }
 
         static void Broadcast(string message)
@@ -301,7 +307,7 @@ namespace UnityEngine
             {
                 if (co.m_Done || co.m_ResumeFrame > Time.frameCount) continue;
                 object w = co.m_Waiting;
-                if (w is WaitForSeconds && Time.time + 1e-5f < ((WaitForSeconds)w).m_Until) continue;
+                if (w is WaitForSeconds && Time.time < ((WaitForSeconds)w).m_Until) continue;
                 if (w is AsyncOperation && !((AsyncOperation)w).isDone) continue;
                 if (w is Coroutine && !((Coroutine)w).m_Done) continue;
                 Step(co);
