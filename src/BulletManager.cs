@@ -18,13 +18,17 @@ public class BulletManager : MonoBehaviour
     }
 
     /// <summary>
-    /// An instance found in the scene never ran CreateStack here. Shot needs that pool to exist.
+    /// An instance found in the scene gets its pool here if it has none yet, as Shot needs it.
     /// </summary>
     public static BulletManager GetInstance()
     {
         if (instance == null)
         {
             instance = FindObjectOfType<BulletManager>();
+            if (instance != null && instance.bullets == null)
+            {
+                instance.CreateStack();
+            }
         }
 
         if (instance == null)

@@ -132,13 +132,13 @@ public class MenuController : MonoBehaviour {
         if(currentScreen != id && toStack) {
             screenStack.Add(currentScreen);
         }
-        // An out-of-range id falls back to screen 0 but hides it rather than showing it.
+        // An out-of-range id falls back to screen 0.
         if(id >= 0 && id < screens.Length) {
             screens[id].Show();
             currentScreen = id;
         }
         else if(screens.Length > 0) {
-            screens[0].Hide();
+            screens[0].Show();
             currentScreen = 0;
         }
     }

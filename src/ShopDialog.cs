@@ -67,9 +67,8 @@ public class ShopDialog : MonoBehaviour
             instance.tabs[i].Init(items.ToArray());
         }
 
-        // Starts hidden, but Hide also runs the callback, plays the click sound and logs a close
-        // event even though the player never opened the shop.
-        Hide();
+        // Starts hidden, without Hide's callback, click sound and close event.
+        instance.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -93,7 +92,7 @@ public class ShopDialog : MonoBehaviour
 
     /// <summary>
     /// Static and public, so it shadows Unity's per-frame Update and reapplies the current tab each
-    /// frame while the object is active.
+    /// frame while the object is active; TabClick records the tab a player picks.
     /// </summary>
     public static void Update() {
         instance.TabClick(m_Window);
@@ -147,7 +146,7 @@ public class ShopDialog : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets all buttons and tabs first so exactly one tab is active.
+    /// Resets all buttons and the other tabs so exactly one tab is active, without toggling it.
     /// </summary>
     public void TabClick(int i)
     {
@@ -156,9 +155,10 @@ public class ShopDialog : MonoBehaviour
         }
 
         tabs_buttons[i].sprite = tab_active;
+        m_Window = i;
 
         foreach(var tab in tabs)
-            tab.gameObject.SetActive(false);
+            if (tab != tabs[i]) tab.gameObject.SetActive(false);
 
         tabs[i].gameObject.SetActive(true);
     }

@@ -19,7 +19,7 @@ public class UIController : MonoBehaviour {
     public Image currentHealthValue;
     public Image currentExperienceValue;
     public DamageUIController damage;
-    public int level;
+    public int level = -1;
     VirtualJoystick m_JoystickMove;
     VirtualJoystick m_JoystickLook;
 
@@ -88,9 +88,8 @@ public class UIController : MonoBehaviour {
         PlayerLevels.LevelInfo next = PlayerLevels.GetNextLevel(exp);
         // Levels are stored from 0 but shown from 1.
         levelInfo.text = Localizator.s("LVL.") + " " + (curr.level+1);
-        // level starts at 0, so the first update, or a player still on level 0, never logs a
-        // level-up.
-        if (level > 0 && level != curr.level) {
+        // level starts at -1, so only the first update logs no level-up.
+        if (level >= 0 && level != curr.level) {
             Analytics.LogEvent("player_levelup", new Dictionary<string, object> { { "PlayerLevel", curr.level } });
         }
         level = curr.level;

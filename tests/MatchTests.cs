@@ -130,6 +130,7 @@ public class MatchTests : Play
     public void BulletsBreakACrateAndKillABot()
     {
         Enter();
+        new GameObject("Bullets").AddComponent<BulletManager>();
         Do("wait 0.1");
         WalkTo(-6, 6);
         GameObject crate = Host.Find("Crate0");

@@ -177,10 +177,20 @@ public class MenuTests : Play
         Assert.Equal("7", popup.button1.value.text);
         Assert.Equal("Coin", popup.button1.icon.sprite.name);
         Assert.False(popup.closeButton.activeSelf);
-        Do("tap Popup ButtonClick 3\ntap Popup ButtonClick 1");
+        Popup.Show(PopupBuilder.Create().SetFirstButton("A").SetSecondButton("B", () => second = true)
+            .SetCanBackgroundClose(false).SetCloseButton());
+        Assert.True(popup.closeButton.activeSelf);
+        Do("tap Popup ButtonClick 3");
         Assert.True(Popup.IsVisible());
         Do("tap Popup ButtonClick 2");
         Assert.True(second);
+        Assert.False(Popup.IsVisible());
+
+        Popup.Show(PopupBuilder.Create().SetFirstButton("A", () => PopupBuilder.Create().SetText("Sure?").SetFirstButton("Yes").Show()));
+        Do("tap Popup ButtonClick 1");
+        Assert.True(Popup.IsVisible());
+        Assert.Equal("Sure?", popup.text.text);
+        Do("tap Popup ButtonClick 1");
         Assert.False(Popup.IsVisible());
 
         PlayerInfo.Add(PlayerInfo.Param.Coins, -150);

@@ -17,7 +17,7 @@ public class ServiceTests : Play
     {
         Do("tap Menu GoToScreen 1\ntap WorldScreen ShowShop");
         Assert.Equal(new[] { "150", "500", "2500", "10000" }, Cards());
-        Do("tap ShopDialog TabClick 1");
+        Do("tap ShopDialog TabClick 1\nwait 0.1");
         Assert.Equal(new[] { "5", "50", "250", "750", "2500" }, Cards());
         Assert.True(Active("VideoButton"));
         Do("tap ShopItem ShowVideo");

@@ -77,10 +77,8 @@ namespace Dordevel {
                 instance.button1.GetComponent<RectTransform>().anchoredPosition = new Vector2(origOffset, instance.button1.GetComponent<RectTransform>().anchoredPosition.y);
 
             }
-            // Runs after the button layout, so it overrides the close button enabled in the
-            // one-button branch.
-            if(!popupBuilder.closeButtonEnabled)
-                instance.closeButton.gameObject.SetActive(false);
+            // Runs after the button layout, so closeButtonEnabled decides in both branches.
+            instance.closeButton.gameObject.SetActive(popupBuilder.closeButtonEnabled);
 
             instance.gameObject.SetActive(true);
         }
@@ -116,19 +114,17 @@ namespace Dordevel {
             Dordevel.SoundManager.Play("click");
             switch (id) {
                 case 1:
-                    // A button without a callback does nothing when clicked, not even closing the
-                    // popup.
-                    if(popupBuilder.button1 != null && popupBuilder.button1.callback != null) {
-                        // Button1 runs its callback before hiding, so a callback that opens a new
-                        // popup is hidden straight away; button2 hides first.
-                        popupBuilder.button1.callback();
+                    // A button closes the popup even without a callback; hiding comes first, so a
+                    // callback may open a new popup.
+                    if(popupBuilder.button1 != null) {
                         Hide();
+                        if (popupBuilder.button1.callback != null) popupBuilder.button1.callback();
                     }
                     break;
                 case 2:
-                    if (popupBuilder.button2 != null && popupBuilder.button2.callback != null) {
+                    if (popupBuilder.button2 != null) {
                         Hide();
-                        popupBuilder.button2.callback();
+                        if (popupBuilder.button2.callback != null) popupBuilder.button2.callback();
                     }
                     break;
                 case 3:

@@ -137,14 +137,14 @@ namespace UnityEngine
 
         // ---- lifecycle ----
 
-        /// <summary>The instance method of that name and parameter count, any visibility, base classes' private ones included.</summary>
+        /// <summary>The method of that name and parameter count, static or not, any visibility, base classes' private ones included.</summary>
         internal static MethodInfo Method(Type type, string name, int args)
         {
             var key = (type, name, args);
             MethodInfo m;
             if (s_Methods.TryGetValue(key, out m)) return m;
             for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (mi.Name == name && mi.GetParameters().Length == args && !mi.IsAbstract) { m = mi; break; }
             s_Methods[key] = m;
             return m;
