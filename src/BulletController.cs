@@ -37,7 +37,7 @@ public class BulletController : IBulletController
         this.gameObject.SetActive(false);
     }
 
-    public override void Launch(Vector3 @from, Vector3 direction, PlayerBase player, float damage, float timeOffset = 0)
+    public override void Launch(Vector3 from, Vector3 direction, PlayerBase player, float damage, float timeOffset = 0)
     {
         this.player = player;
         this.damage = damage;

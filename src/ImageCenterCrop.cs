@@ -11,7 +11,6 @@ public class ImageCenterCrop : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	    Image image = GetComponent<Image>();
-	    RectTransform rect = GetComponent<RectTransform>();
 	    if (image != null) {
 	        Vector3 size = image.sprite.rect.size;
 	        Vector2 resolution = new Vector2(Screen.width, Screen.height);

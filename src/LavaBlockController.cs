@@ -8,7 +8,7 @@ public class LavaBlockController : MonoBehaviour {
     Vector3 basePos;
     float offset;
     /// <summary>
-    /// Private and unmarked, so the Inspector cannot change this three.
+    /// Private and unmarked, so the Inspector cannot change it.
     /// </summary>
     float waveInSec = 3f;
 }

@@ -39,7 +39,7 @@ public class LevelConfirmDialog : MonoBehaviour {
 			instance = FindObjectOfType<LevelConfirmDialog>();
 			
 			if (instance == null) {
-				GameObject g = Instantiate(Resources.Load("UI/LevelConfirmDialog") as GameObject) as GameObject;
+				GameObject g = Instantiate(Resources.Load("UI/LevelConfirmDialog") as GameObject);
 				instance = g.GetComponent<LevelConfirmDialog>();
 			}
 		}

@@ -44,7 +44,7 @@ public class PauseDialog : MonoBehaviour {
 			instance = FindObjectOfType<PauseDialog>();
 			
 			if (instance == null) {
-				GameObject g = Instantiate(Resources.Load("UI/PauseDialog") as GameObject) as GameObject;
+				GameObject g = Instantiate(Resources.Load("UI/PauseDialog") as GameObject);
 				instance = g.GetComponent<PauseDialog>();
 			}
 		}

@@ -104,8 +104,7 @@ namespace Dordevel
 
             RenvanexButton button = new RenvanexButton();
 
-            // Overwritten by TryGetValue; the initial value is never read.
-            object text = String.Empty;
+            object text;
             if (data.TryGetValue("text", out text))
             {
                 // A non-string text value yields a null Text rather than an error.
@@ -117,7 +116,7 @@ namespace Dordevel
                 return;
             }
 
-            object image = String.Empty;
+            object image;
             if (data.TryGetValue("image", out image))
             {
                 Texture2D tex = new Texture2D(1,1, TextureFormat.ARGB32, false);
