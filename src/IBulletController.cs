@@ -10,7 +10,7 @@ public abstract class IBulletController : MonoBehaviour
 
     public PlayerBase player { get; protected set; }
 
-    public abstract void Launch(Vector3 from, Vector3 direction, PlayerBase playerId, float damage, float timeOffset = 0);
+    public abstract void Launch(Vector3 from, Vector3 direction, PlayerBase player, float damage, float timeOffset = 0);
 
     public abstract void Hide();
 }

@@ -47,15 +47,15 @@ public static class Localizator
 	/// </summary>
 	public static void ParseTranslations()
 	{
-		TextAsset xml = Resources.Load<TextAsset>("translations");
-		if (xml != null)
+		TextAsset file = Resources.Load<TextAsset>("translations");
+		if (file != null)
 		{
 			List<Trans> list = new List<Trans>();
 			// Appends to the existing entries, so a second call adds duplicates, and lookups still
 			// return the earlier ones.
 			list.AddRange(translations);
 			
-			string[] strings = xml.text.Split('\n');
+			string[] strings = file.text.Split('\n');
 			for(int i = 0; i < strings.Length; i++)
 			{
 				string[] param = strings[i].Trim().Split('\t');

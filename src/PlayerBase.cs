@@ -103,7 +103,7 @@ public class PlayerBase : Photon.MonoBehaviour {
 
         bool local = photonView.isMine;
         if (local && showDamage && damage > 0) UIController.GetInstance().Hurt();
-        if (local && updateUi) UIController.GetInstance().UpdateHealthAndAmmo();
+        if (local && updateUi) UIController.GetInstance().UpdateHealthAndShield();
         PlayerUI bars = GetComponentInChildren<PlayerUI>();
         if (bars != null) {
             bars.SetHealth(health / Constants.PLAYER_HEALTH);

@@ -78,7 +78,7 @@ public class UIController : MonoBehaviour {
     public void UpdateUI() {
         UpdateAmmo();
         UpdateLevelInfo();
-        UpdateHealthAndAmmo();
+        UpdateHealthAndShield();
         UpdateMoneyInfo();
     }
 
@@ -117,7 +117,7 @@ public class UIController : MonoBehaviour {
         }
     }
 
-    public void UpdateHealthAndAmmo() {
+    public void UpdateHealthAndShield() {
         if (GameController.instance.me != null) {
             currentHealthValue.fillAmount =
                 GameController.instance.me.health/Constants.PLAYER_HEALTH;
