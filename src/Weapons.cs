@@ -127,7 +127,7 @@ public class Weapons
         /// </summary>
         public static WeaponInfo Create(Type type, float reloadTime, int defaultInPack, System.Action<Vector3, Vector3, int, float> onShot, bool shotAtRelease = false)
         {
-            WeaponInfo weaponInfo = new WeaponInfo()
+            return new WeaponInfo()
             {
                 type = type,
                 reloadTime = reloadTime,
@@ -136,7 +136,6 @@ public class Weapons
                 m_Shot = onShot,
                 sprite = Resources.Load<Sprite>("Weapons/" + type.ToString())
             };
-            return weaponInfo;
         }
 
         /// <summary>
